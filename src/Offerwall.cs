@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Offerwall :MonoBehaviour {
+	private AndroidJavaObject aObj = null;
+
+	public Offerwall(string walletElementName)
+	{
+		// Creates the Java-side offerwall bound to the wallet name.
+		aObj = new AndroidJavaObject ("com.vmax.unity.plugin.android.OfferwallPlugin", walletElementName);
+	}
+
+}
