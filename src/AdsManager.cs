@@ -20,6 +20,7 @@ public class AdsManager : MonoBehaviour
     }
 
     public void ShowBanner() {
+        GetComponent<BannerAds>().loadBanner();
     }
 
     public void ShowInters() {

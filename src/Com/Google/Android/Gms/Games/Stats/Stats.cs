@@ -7,6 +7,6 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// <summary>
         /// The stats arrive through a PendingResult rather than being returned directly.
         /// </summary>
-        PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient googleApiClient, bool forceReload);
+        PendingResult<Stats_LoadPlayerStatsResult> loadPlayerStats(GoogleApiClient googleApiClient, bool forceReload);
     }
 }

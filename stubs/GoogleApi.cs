@@ -1,0 +1,9 @@
+// Bare declarations of the Google Play services types that src/Com names; no job calls them.
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public class Status { }
+
+    public interface PendingResult<R> where R : Result { }
+
+    public class GoogleApiClient { }
+}
