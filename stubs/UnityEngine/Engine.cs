@@ -120,7 +120,8 @@ namespace UnityEngine
             DG.Tweening.DOTween.Clear();
         }
 
-        internal static void Guard(Action a)
+        /// <summary>Runs an action as the loop runs a script: an exception is logged, not thrown.</summary>
+        public static void Guard(Action a)
         {
             try { a(); }
             catch (Exception e)

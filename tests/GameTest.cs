@@ -1,0 +1,52 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.Purchasing;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Boots a scene through the example's builders and drives it with its typed commands.</summary>
+public abstract class GameTest : IDisposable
+{
+    readonly TextWriter console = Console.Out;
+    readonly StringWriter output = new StringWriter();
+
+    protected GameTest()
+    {
+        Console.SetOut(output);
+        Advertisement.Ready = true;
+        Advertisement.Result = ShowResult.Finished;
+        IAPButton.PaidByTest = false;
+        AndroidJavaObject.Calls.Clear();
+    }
+
+    protected string Output => output.ToString();
+
+    /// <summary>Starts the game and lets the splash animation end in the menu.</summary>
+    protected void ToMenu()
+    {
+        Program.Boot("MiverioS");
+        Run("wait 3.1");
+    }
+
+    protected void Run(params string[] lines)
+    {
+        foreach (var line in lines) Program.Run(line);
+    }
+
+    protected static GameObject Find(string name) => GameObject.Find(name);
+
+    protected static T Find<T>(string name) => Engine.Objects.Where(o => o.name == name && o.activeInHierarchy)
+        .Select(o => o.GetComponent<T>()).First(c => c != null);
+
+    protected static bool Shown(string name) => Find(name) != null;
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Assert.Empty(Engine.Errors);
+    }
+}
