@@ -8,13 +8,13 @@ using GooglePlayGames.BasicApi.Multiplayer;
 using UnityEngine.Purchasing;
 
 public class ResultS : MonoBehaviour {
-	const string achievementUnlockableBus = "ACHIEVEMENT_ID_UNLOCKABLE_BUS";
-	const string achievementEnabler = "ACHIEVEMENT_ID_ENABLER";
-	const string achievementDisabler = "ACHIEVEMENT_ID_DISABLER";
-	const string achievementMiniEnabler = "ACHIEVEMENT_ID_MINI_ENABLER";
-	const string achievementMiniDisabler = "ACHIEVEMENT_ID_MINI_DISABLER";
-	const string leaderboardSinglePlayer = "LEADERBOARD_ID_SINGLE_PLAYER";
-	const string leaderboardMultiplayer = "LEADERBOARD_ID_MULTIPLAYER";
+	const string achievementUnlockableBus = GPGSIds.achievement_buy_1_bus;
+	const string achievementEnabler = GPGSIds.achievement_play_1_single;
+	const string achievementDisabler = GPGSIds.achievement_play_5_single;
+	const string achievementMiniEnabler = GPGSIds.achievement_play_1_multiplayer;
+	const string achievementMiniDisabler = GPGSIds.achievement_play_5_multiplayer;
+	const string leaderboardSinglePlayer = GPGSIds.leaderboard_single;
+	const string leaderboardMultiplayer = GPGSIds.leaderboard_multiplayer;
 	public Text skorT, bestSkorT;
 	public GameObject TsubmitLeaderboard;
 	int  bestSkor;
