@@ -159,9 +159,9 @@ public class MultiS : MonoBehaviour
     }
 
     void createBus(int j) {
-        // x comes from layout slot j and z from the start marker of the first road segment. Every
-        // bus uses the local BusKe prefab.
-        busObj = Instantiate(Resources.Load("bus/Bis" + GlobalVarS.BusKe), new Vector3(posBusFix.transform.GetChild(j).position.x, 0, contEnvi.transform.GetChild(0).GetChild(0).position.z), Quaternion.identity) as GameObject;
+        // x comes from layout slot j and z from the start marker of the first road segment. Each
+        // bus uses the prefab its player chose.
+        busObj = Instantiate(Resources.Load("bus/Bis" + GlobalVarS.busesPemain[j]), new Vector3(posBusFix.transform.GetChild(j).position.x, 0, contEnvi.transform.GetChild(0).GetChild(0).position.z), Quaternion.identity) as GameObject;
         LogS.instance.displayLog("\n"+busObj+", noPemain: "+noPemain+", j: "+j);
         // Only the local bus gets the camera. The other buses have child 2 turned off.
         if (noPemain == j) {

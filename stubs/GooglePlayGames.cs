@@ -168,6 +168,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
             var l = listener;
             listener = null;
             room.Clear();
+            Debug.Log("Play Games: left the room");
             l?.OnLeftRoom();
         }
 
