@@ -109,6 +109,7 @@ public class VMaxNativeAdComponent : MonoBehaviour
 
     void StartTrackingImpression()
     {
+        canTrackImpression = true;
     }
 
     /// <summary>
