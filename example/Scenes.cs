@@ -142,7 +142,8 @@ public static class Scenes
         public GameObject contGambar, contEnvi, cam, canvasPause, canvasResult;
     }
 
-    static Round RoundScene(Action<int> jawab)
+    /// <summary>Builds the shared part and wires it into the round script's fields of the same names.</summary>
+    static void RoundScene(MonoBehaviour round, Action<int> jawab)
     {
         var r = new Round();
         r.countT = Label("countT");
@@ -186,22 +187,13 @@ public static class Scenes
         result.TsubmitLeaderboard = Click("clickSubmitToLeaderBoard", r.canvasResult, result.clickSubmitToLeaderBoard).gameObject;
         Click("clickReplay", r.canvasResult, result.clickReplay);
         Click("clickHome", r.canvasResult, result.clickHome);
-        return r;
+        foreach (var field in typeof(Round).GetFields()) round.GetType().GetField(field.Name).SetValue(round, field.GetValue(r));
     }
 
     static void Single()
     {
         var single = Go("SingleS", null).AddComponent<SingleS>();
-        var r = RoundScene(single.jawab);
-        single.countT = r.countT;
-        single.timerbar = r.timerbar;
-        single.skorT = r.skorT;
-        single.skorAnimT = r.skorAnimT;
-        single.contGambar = r.contGambar;
-        single.contEnvi = r.contEnvi;
-        single.cam = r.cam;
-        single.canvasPause = r.canvasPause;
-        single.canvasResult = r.canvasResult;
+        RoundScene(single, single.jawab);
         Click("clickPause", null, single.clickPause);
         single.canvasAds = Ui("canvasAds", null, false);
         Click("showRewardedAds", single.canvasAds, single.showRewardedAds);
@@ -215,16 +207,7 @@ public static class Scenes
     static void Multi()
     {
         var multi = Go("MultiS", null).AddComponent<MultiS>();
-        var r = RoundScene(multi.jawab);
-        multi.countT = r.countT;
-        multi.timerbar = r.timerbar;
-        multi.skorT = r.skorT;
-        multi.skorAnimT = r.skorAnimT;
-        multi.contGambar = r.contGambar;
-        multi.contEnvi = r.contEnvi;
-        multi.cam = r.cam;
-        multi.canvasPause = r.canvasPause;
-        multi.canvasResult = r.canvasResult;
+        RoundScene(multi, multi.jawab);
         multi.countT.gameObject.AddComponent<AudioSource>().clip = Resources.Load("sound/COUNT") as AudioClip;
         multi.Tmenu = Click("clickPause", null, multi.clickPause).gameObject;
         multi.Tmenu.SetActive(false);

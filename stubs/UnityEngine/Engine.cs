@@ -78,7 +78,6 @@ namespace UnityEngine
             GUI.EndFrame();
             Input.EndFrame();
             Time.time += FrameTime;
-            Time.frameCount++;
             if (pendingScene != null)
             {
                 var s = pendingScene;
@@ -113,7 +112,6 @@ namespace UnityEngine
             Scene = null;
             HasQuit = false;
             Time.time = 0;
-            Time.frameCount = 0;
             PlayerPrefs.DeleteAll();
             Resources.Clear();
             GUI.Clear();
@@ -238,7 +236,6 @@ namespace UnityEngine
         bool active = true;
         public string tag = "Untagged";
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         public GameObject(string name, params Type[] components)
         {
@@ -370,7 +367,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component

@@ -54,8 +54,7 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        Image target;
-        public Image image { get { return target ?? GetComponent<Image>(); } set { target = value; } }
+        public Image image => GetComponent<Image>();
     }
 
     public class Button : Selectable
