@@ -102,7 +102,6 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var go in objects.ToArray()) go.kept = false;
             objects.Clear();
             coroutines.Clear();
             later.Clear();
