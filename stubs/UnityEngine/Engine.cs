@@ -184,7 +184,6 @@ namespace UnityEngine
         {
             if (wait is WaitForSeconds w) return Time.time >= w.until - 1e-4f;
             if (wait is WWW www) return www.isDone;
-            if (wait is Coroutine c) return c.done;
             return true;
         }
     }
@@ -204,11 +203,7 @@ namespace UnityEngine
 
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject go) go.DestroyTree();
-            else if (obj is Component c && c.gameObject != null) c.gameObject.components.Remove(c);
-        }
+        public static void Destroy(Object obj) => (obj as GameObject)?.DestroyTree();
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -260,14 +255,16 @@ namespace UnityEngine
         /// <summary>Awake (once) and OnEnable for the scripts of this object and its active children.</summary>
         internal void Wake(bool tree)
         {
-            foreach (var b in components.OfType<MonoBehaviour>().ToArray())
-            {
-                if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
-                if (b.enabled) Engine.Call(b, "OnEnable");
-            }
+            foreach (var b in components.OfType<MonoBehaviour>().ToArray()) Wake(b);
             if (tree)
                 foreach (var child in transform.children.ToArray())
                     if (child.gameObject.activeInHierarchy) child.gameObject.Wake(true);
+        }
+
+        static void Wake(MonoBehaviour b)
+        {
+            if (!b.awoken) { b.awoken = true; Engine.Call(b, "Awake"); }
+            if (b.enabled) Engine.Call(b, "OnEnable");
         }
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
@@ -279,12 +276,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
-            if (c is MonoBehaviour b && !Engine.building && activeInHierarchy && !asset)
-            {
-                b.awoken = true;
-                Engine.Call(b, "Awake");
-                Engine.Call(b, "OnEnable");
-            }
+            if (c is MonoBehaviour b && !Engine.building && activeInHierarchy && !asset) Wake(b);
             return c;
         }
 
@@ -344,8 +336,6 @@ namespace UnityEngine
             }
             return default(T);
         }
-
-        public void SendMessage(string methodName, object value) => gameObject.SendMessage(methodName, value);
 
         internal virtual Component CloneFor(GameObject owner)
         {
