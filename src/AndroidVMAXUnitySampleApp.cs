@@ -211,6 +211,7 @@ public class AndroidVMAXUnitySampleApp : MonoBehaviour
                     vmaxPlugin.setUxType (VMAXPlugin.UX_FRAME);
 
                     Debug.Log ("adTypeSelected == 2 UX_FRAME");
+				LoadAd ();
 				break;
                 case 3:
                     // Native is cached rather than loaded; the outcome comes back through
@@ -232,6 +233,11 @@ public class AndroidVMAXUnitySampleApp : MonoBehaviour
                     vmaxPlugin.setUxType (VMAXPlugin.UX_FRAME);
 			}  else if (adTypeSelected == 1) {
                     vmaxPlugin.setUxType (VMAXPlugin.UX_INTERSTITIAL);
+			}  else if (adTypeSelected == 3) {
+                    // Native is cached like Load Ad's native: its icon bound and request code 3.
+                    vmaxPlugin.setUxType (VMAXPlugin.UX_NATIVE);
+                    VMaxIcon.RegisterIcon (vmaxPlugin, mNativeIcon);
+                    vmaxPlugin.setRequestCode (3);
 			}
 			else
 			{
@@ -399,8 +405,10 @@ public class AndroidVMAXUnitySampleApp : MonoBehaviour
 			if(ob["requestCode"].AsInt == 3)
 			{
                     Debug.Log ("Native adViewDidCacheAd== " + requestCode);
-                    // Handlers are attached before OnAdCached so they receive its result.
+                    // Handlers are attached, once each, before OnAdCached so they receive its result.
+                    vmaxPlugin.NativeAdComponent.AdViewDidCacheAd -= HandleAdViewDidCacheAd;
                     vmaxPlugin.NativeAdComponent.AdViewDidCacheAd += HandleAdViewDidCacheAd;
+                    vmaxPlugin.NativeAdComponent.AdViewDidFailedToCacheAd -= HandleAdViewDidFailedToCacheAd;
                     vmaxPlugin.NativeAdComponent.AdViewDidFailedToCacheAd += HandleAdViewDidFailedToCacheAd;
                     vmaxPlugin.NativeAdComponent.OnAdCached(vmaxPlugin,requestCode);
 			}

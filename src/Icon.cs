@@ -95,8 +95,8 @@ public class VMaxNativeAdComponent : MonoBehaviour
     public event EventHandler<EventArgs> AdViewDidFailedToCacheAd = (a, b) => { };
 
     /// <summary>
-    /// Counts image downloads in flight. It goes up in DownloadImage and down on each successful
-    /// sprite, and the click listener is attached only when it reaches 0.
+    /// Counts image downloads in flight. It goes up in DownloadImage and down on each finished
+    /// download, and the click listener is attached only when it reaches 0 on a successful sprite.
     /// </summary>
     public int ImageCount;
     void OnEnable()
@@ -173,7 +173,11 @@ public class VMaxNativeAdComponent : MonoBehaviour
         this.responseParser = responseParser;
 
         //Get Util
-        vmaxNativeUtil = Camera.main.gameObject.AddComponent<VMaxNativeUtil>();
+        vmaxNativeUtil = Camera.main.gameObject.GetComponent<VMaxNativeUtil>();
+        if (vmaxNativeUtil == null)
+        {
+            vmaxNativeUtil = Camera.main.gameObject.AddComponent<VMaxNativeUtil>();
+        }
 
         return this;
     }
@@ -282,6 +286,7 @@ public class VMaxNativeAdComponent : MonoBehaviour
         // are still pending.
         if (sprite == null)
         {
+            ImageCount--;
             iconButton.onClick.RemoveAllListeners();
             AdViewDidFailedToCacheAd(this, EventArgs.Empty);
         }
@@ -362,30 +367,43 @@ public class VMaxNativeUtil : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log("Error Code : 900");
+            Destroy(texture);
             sprite = null;
             context.OnDownLoadComplete(null);
         }
         else
         {
             // An 8x8 reply is treated as unusable. The download is retried with the url cut at its
-            // first '=', so "x?s=64" becomes "x?s".
+            // first '=', so "x?s=64" becomes "x?s"; a url with no '=' to cut fails.
             if (www.texture.width == 8 && www.texture.height == 8)
             {
                 Debug.Log("Error Code : 901");
+                Destroy(texture);
                 if (url.Contains("="))
                 {
                     url = url.Split('=')[0];
+                    StartCoroutine(downloadImage(context, url, sprite));
                 }
-                StartCoroutine(downloadImage(context, url, sprite));
+                else
+                {
+                    context.OnDownLoadComplete(null);
+                }
             }
             else
             {
                 www.LoadImageIntoTexture(texture);
+                // The sprite of an earlier ad is released; the button's own sprite is kept.
+                if (sprite.sprite != context.originalImageSprite)
+                {
+                    Destroy(sprite.sprite.texture);
+                    Destroy(sprite.sprite);
+                }
                 // The pivot sits at the centre of the full texture.
                 sprite.sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 context.OnDownLoadComplete(sprite.sprite);
             }
         }
+        www.Dispose();
 
 
 

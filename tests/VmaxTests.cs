@@ -12,10 +12,10 @@ public class VmaxTests : GameTest
     static void Icon(string file, int width, int height) =>
         File.WriteAllBytes(file, new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, (byte)width, 0, 0, 0, (byte)height, 8, 2, 0, 0, 0 });
 
-    void LoadNative(string icon)
+    void LoadNative(string icon, string button = "Load Ad")
     {
         Environment.SetEnvironmentVariable("VMAX_NATIVE_ICON", icon);
-        try { Run("press Native", "type 1 spot-n", "press Load Ad", "wait 0.1"); }
+        try { Run("press Native", "type 1 spot-n", "press " + button, "wait 0.1"); }
         finally { Environment.SetEnvironmentVariable("VMAX_NATIVE_ICON", null); }
     }
 
@@ -47,6 +47,8 @@ public class VmaxTests : GameTest
         Run("press Banner", "type 1 spot-b", "press Load Ad", "wait 0.1");
         Assert.Contains("VMAX: loadAd (spot \"spot-b\", banner, request 1, orientation 2, position 8, refresh on)", Output);
         Assert.Contains("adViewDidLoadAd requestCode : 1", Output);
+        Run("press Frame", "type 1 spot-f", "press Load Ad");
+        Assert.Contains("VMAX: loadAd (spot \"spot-f\", frame, request 1", Output);
         Run("press Interstitial", "type 1 spot-i", "press Portrait", "press Cache Ad", "press Landscape", "press Cache Ad", "press Show Ad", "wait 0.1");
         Assert.Contains("VMAX: cacheAd orientation 1 (spot \"spot-i\", interstitial, request 1, orientation 2, position 8, refresh off)", Output);
         Assert.Contains("VMAX: cacheAd orientation 0 (spot \"spot-i\"", Output);
@@ -90,7 +92,7 @@ public class VmaxTests : GameTest
     }
 
     [Fact]
-    public void NativeAnswersWithoutAnImageFailAndOnlyRequestCodeThreeIsRead()
+    public void NativeFailuresKeepThePlaceholderOnlyRequestCodeThreeIsReadAndALaterCacheLoads()
     {
         Program.Boot("VMAXSample");
         var placeholder = IconImage.sprite;
@@ -104,6 +106,18 @@ public class VmaxTests : GameTest
         Assert.Same(placeholder, IconImage.sprite);
         Run("press nativeIcon");
         Assert.DoesNotContain("Clicked!!", Output);
+
+        var file = Path.GetTempFileName();
+        LoadNative(new Uri(file + ".missing").AbsoluteUri);
+        Assert.Contains("Error Code : 900", Output);
+        Icon(file, 8, 8);
+        LoadNative(new Uri(file).AbsoluteUri);
+        Assert.Equal(2, Output.Split("Error Code : 901").Length);
+        Icon(file, 48, 32);
+        LoadNative(new Uri(file).AbsoluteUri, "Cache Ad");
+        File.Delete(file);
+        Assert.Contains("Ad is cached!!", Output);
+        Assert.Equal(48, IconImage.sprite.texture.width);
     }
 
     [Fact]

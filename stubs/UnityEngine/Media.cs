@@ -25,7 +25,7 @@ namespace UnityEngine
     }
 
     /// <summary>Reads file:// and http(s) URLs; only PNG data makes a texture.</summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly Task<byte[]> download;
         int width, height;
@@ -59,6 +59,8 @@ namespace UnityEngine
         }
 
         public Texture2D texture => error == null ? new Texture2D(width, height) : null;
+
+        public void Dispose() { }
 
         public void LoadImageIntoTexture(Texture2D tex)
         {
