@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-public class Offerwall :MonoBehaviour {
+public class Offerwall {
 	private AndroidJavaObject aObj = null;
 
 	public Offerwall(string walletElementName)

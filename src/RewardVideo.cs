@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 
-public class RewardVideo :MonoBehaviour {
+public class RewardVideo {
 	private AndroidJavaObject aObj = null;
 
 	/// <summary>
@@ -67,7 +67,7 @@ public class RewardVideo :MonoBehaviour {
 		string json = "{";
 		foreach(var keyValuePair in dictionary)
 		{
-			json = json + "\"" + keyValuePair.Key + "\":" + "\"" +keyValuePair.Value+ "\"" + ",";
+			json = json + "\"" + Escape(keyValuePair.Key) + "\":" + "\"" +Escape(keyValuePair.Value)+ "\"" + ",";
 		}
 		// Trims the trailing comma only when one was written, so an empty dictionary yields "{}".
 		if (json.EndsWith(","))
@@ -76,5 +76,13 @@ public class RewardVideo :MonoBehaviour {
 		}
 		json = json + "}";
 		return json;
+	}
+
+	/// <summary>
+	/// Escapes a backslash, a double quote and a newline, so that the text stays one JSON string.
+	/// </summary>
+	private static string Escape(string text)
+	{
+		return text.Replace ("\\", "\\\\").Replace ("\"", "\\\"").Replace ("\n", "\\n");
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Wallet element.
 /// </summary>
-public class WalletElement : MonoBehaviour
+public class WalletElement
 {
     /// <summary>
     /// Each wallet method calls the Java method of the same name on this object. None of them
