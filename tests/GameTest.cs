@@ -25,6 +25,8 @@ public abstract class GameTest : IDisposable
 
     protected string Output => output.ToString();
 
+    protected int Count(string text) => Output.Split(text).Length - 1;
+
     /// <summary>Starts the game and lets the splash animation end in the menu.</summary>
     protected void ToMenu()
     {

@@ -177,8 +177,6 @@ public class SingleTests : GameTest
 
     static string ResultText(int child) => Find("canvasResult").transform.GetChild(child).GetComponent<Text>().text;
 
-    int Count(string text) => Output.Split(text).Length - 1;
-
     [Fact]
     public void EachResultUnlocksAtMostTheBusOfItsHighestThreshold()
     {

@@ -112,7 +112,7 @@ public class VmaxTests : GameTest
         Assert.Contains("Error Code : 900", Output);
         Icon(file, 8, 8);
         LoadNative(new Uri(file).AbsoluteUri);
-        Assert.Equal(2, Output.Split("Error Code : 901").Length);
+        Assert.Equal(1, Count("Error Code : 901"));
         Icon(file, 48, 32);
         LoadNative(new Uri(file).AbsoluteUri, "Cache Ad");
         File.Delete(file);
