@@ -118,16 +118,14 @@ public class GplusMultiS: RealTimeMultiplayerListener
 		}
 	}
 
-	public void BroadCastBusPemain(string initInJson){
-		byte[] mass =new byte[initInJson.ToCharArray ().Length];
-		mass = System.Text.Encoding.UTF8.GetBytes(initInJson);
+	public void BroadCastBusPemain(string message){
+		byte[] mass = System.Text.Encoding.UTF8.GetBytes(message);
 		// The bus choice is sent reliably.
 		PlayGamesPlatform.Instance.RealTime.SendMessageToAll(true, mass);
 	}
 
-	public void BroadCastPosPemain(string initInJson){
-		byte[] mass =new byte[initInJson.ToCharArray ().Length];
-		mass = System.Text.Encoding.UTF8.GetBytes(initInJson);
+	public void BroadCastPosPemain(string message){
+		byte[] mass = System.Text.Encoding.UTF8.GetBytes(message);
 		// The position is sent unreliably.
 		PlayGamesPlatform.Instance.RealTime.SendMessageToAll(false, mass);
 	}
@@ -144,7 +142,7 @@ public class GplusMultiS: RealTimeMultiplayerListener
 
 		string receivedData = System.Text.Encoding.UTF8.GetString(data);
 		ShowMPStatus ("\n" + receivedData);
-		string[] tokens= new string[1];
+		string[] tokens;
 
 		// The first byte tags the message. "B" carries a bus choice as "B<index>,<value>", so
 		// "B2,5" stores 5 at busesPemain[2].
