@@ -9,10 +9,10 @@ using UnityEngine.Purchasing;
 
 public class ResultS : MonoBehaviour {
 	const string achievementUnlockableBus = GPGSIds.achievement_buy_1_bus;
-	const string achievementEnabler = GPGSIds.achievement_play_1_single;
-	const string achievementDisabler = GPGSIds.achievement_play_5_single;
-	const string achievementMiniEnabler = GPGSIds.achievement_play_1_multiplayer;
-	const string achievementMiniDisabler = GPGSIds.achievement_play_5_multiplayer;
+	const string achievementPlay1Single = GPGSIds.achievement_play_1_single;
+	const string achievementPlay5Single = GPGSIds.achievement_play_5_single;
+	const string achievementPlay1Multiplayer = GPGSIds.achievement_play_1_multiplayer;
+	const string achievementPlay5Multiplayer = GPGSIds.achievement_play_5_multiplayer;
 	const string leaderboardSinglePlayer = GPGSIds.leaderboard_single;
 	const string leaderboardMultiplayer = GPGSIds.leaderboard_multiplayer;
 	public Text skorT, bestSkorT;
@@ -116,10 +116,10 @@ public class ResultS : MonoBehaviour {
 						// Only the 1st and 5th plays trigger anything. Other counts report
 						// nothing, so the thresholds depend on exact equality.
 						if (GlobalVarS.TotPlaySingle == 1) {
-							Social.ReportProgress (achievementEnabler, 100, (bool success3) => {
+							Social.ReportProgress (achievementPlay1Single, 100, (bool success3) => {
 							});
 						}else if (GlobalVarS.TotPlaySingle == 5) {
-							PlayGamesPlatform.Instance.IncrementAchievement (achievementDisabler, 1, (bool success2) => {
+							PlayGamesPlatform.Instance.IncrementAchievement (achievementPlay5Single, 1, (bool success2) => {
 							});
 						}
 						
@@ -130,10 +130,10 @@ public class ResultS : MonoBehaviour {
 			} else {
 				GlobalVarS.TotPlaySingle++;
 				if (GlobalVarS.TotPlaySingle == 1) {
-					Social.ReportProgress (achievementEnabler, 100, (bool success3) => {
+					Social.ReportProgress (achievementPlay1Single, 100, (bool success3) => {
 					});
 				}else if (GlobalVarS.TotPlaySingle == 5) {
-					PlayGamesPlatform.Instance.IncrementAchievement (achievementDisabler, 1, (bool success2) => {
+					PlayGamesPlatform.Instance.IncrementAchievement (achievementPlay5Single, 1, (bool success2) => {
 					});
 				}
 			}
@@ -144,10 +144,10 @@ public class ResultS : MonoBehaviour {
 					if (success) {
 						GlobalVarS.TotPlayMulti++;
 						if (GlobalVarS.TotPlayMulti == 1) {
-							Social.ReportProgress (achievementMiniEnabler, 100, (bool success3) => {
+							Social.ReportProgress (achievementPlay1Multiplayer, 100, (bool success3) => {
 							});
 						}else if (GlobalVarS.TotPlayMulti == 5) {
-							PlayGamesPlatform.Instance.IncrementAchievement (achievementMiniDisabler, 1, (bool success2) => {
+							PlayGamesPlatform.Instance.IncrementAchievement (achievementPlay5Multiplayer, 1, (bool success2) => {
 							});
 						}
 						
@@ -158,10 +158,10 @@ public class ResultS : MonoBehaviour {
 			} else {
 				GlobalVarS.TotPlayMulti++;
 				if (GlobalVarS.TotPlayMulti == 1) {
-					Social.ReportProgress (achievementMiniEnabler, 100, (bool success3) => {
+					Social.ReportProgress (achievementPlay1Multiplayer, 100, (bool success3) => {
 					});
 				}else if (GlobalVarS.TotPlayMulti == 5) {
-					PlayGamesPlatform.Instance.IncrementAchievement (achievementMiniDisabler, 1, (bool success2) => {
+					PlayGamesPlatform.Instance.IncrementAchievement (achievementPlay5Multiplayer, 1, (bool success2) => {
 					});
 				}
 			}
