@@ -208,7 +208,7 @@ public class SingleS : MonoBehaviour {
 		closeCanvasAds ();
 		// Continuing refills the timer to the full 10s and resumes straight away, with no
 		// countdown.
-		currTime = 10f;
+		currTime = maxTime;
 		isGameKelar = false;
 		isGamePause = false;
 	}
