@@ -15,8 +15,7 @@ public class AdsManager : MonoBehaviour
     }
 
     public bool cekAds() {
-        bool ads = Advertisement.IsReady("rewardedVideo");
-        return ads;
+        return Advertisement.IsReady("rewardedVideo");
     }
 
     public void ShowBanner() {
