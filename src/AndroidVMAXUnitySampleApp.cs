@@ -331,7 +331,7 @@ public class AndroidVMAXUnitySampleApp : MonoBehaviour
       
             InitializeVservAd (adSpotId, adType);
 
-            Offerwall callFromAndroid  = new Offerwall (walletElementName);
+            Offerwall offerwall = new Offerwall (walletElementName);
 
             // The offerwall instance passes true as the third argument and uses request code 2,
             // which tells its callbacks apart from the rewarded video's.
@@ -454,7 +454,7 @@ public class AndroidVMAXUnitySampleApp : MonoBehaviour
             Debug.Log ("adViewDidLoadAd requestCode : " + requestCode);
 	}
 
-	public	void didFailedToCacheAd (string unusedMessae)
+	public	void didFailedToCacheAd (string message)
 	{
             // Frame and native both fall into the full-screen message.
             if (adType == VMAXPlugin.UX_BANNER) {
@@ -462,7 +462,7 @@ public class AndroidVMAXUnitySampleApp : MonoBehaviour
 
 		} else
 		{
-                Debug.Log ("Full screen ad cached failed " + unusedMessae);
+                Debug.Log ("Full screen ad cached failed " + message);
 		}
 	}
 
@@ -474,28 +474,28 @@ public class AndroidVMAXUnitySampleApp : MonoBehaviour
 
 
 
-	public	void didInteractWithAd (string unusedMessae)
+	public	void didInteractWithAd (string message)
 	{
             Debug.Log ("didInteractWithAd");
 	}
 
 
-	public	void willDismissOverlay (string unusedMessae)
+	public	void willDismissOverlay (string message)
 	{
             Debug.Log ("willDismissOverlay");
 	}
 
-	public	void willLeaveApp (string unusedMessae)
+	public	void willLeaveApp (string message)
 	{
             Debug.Log ("willLeaveApp");
 	}
 
-	public	void willPresentOverlay (string unusedMessae)
+	public	void willPresentOverlay (string message)
 	{
             Debug.Log ("willPresentOverlay");
 
 	}
-    public	void onConnectionFailure(string unusedMessae)
+    public	void onConnectionFailure(string message)
 	{
             Debug.Log ("onConnectionFailure");
 	}
