@@ -1,4 +1,4 @@
-// Bare declarations of the Google Play services types that src/Com names; no job calls them.
+// Bare declarations of the Google Play services types that src/Com names; nothing calls them.
 namespace Com.Google.Android.Gms.Common.Api
 {
     public class Status { }
