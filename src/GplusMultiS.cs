@@ -113,7 +113,7 @@ public class GplusMultiS: RealTimeMultiplayerListener
 		foreach(string participantID in participantIds)
 		{	
 			ShowMPStatus("Player " + participantID + " sudah lefted.");
-			// Each disconnected peer's bus is removed.
+			// Each disconnected peer's bus plays its effect; the bus stays.
 			MultiS.instance.DestroyBus(participantID);
 		}
 	}
