@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -45,6 +46,9 @@ public abstract class GameTest : IDisposable
         .Select(o => o.GetComponent<T>()).First(c => c != null);
 
     protected static bool Shown(string name) => Find(name) != null;
+
+    /// <summary>The text of the result canvas's Nth child: 0 the score, 1 the best.</summary>
+    protected static string ResultText(int child) => Find("canvasResult").transform.GetChild(child).GetComponent<Text>().text;
 
     public void Dispose()
     {

@@ -93,7 +93,7 @@ public class MultiTests : GameTest
         Match();
         Run("wait 14.1");
         Assert.True(Shown("canvasResult"));
-        Assert.Equal("Best: 0", Find("canvasResult").transform.GetChild(1).GetComponent<Text>().text);
+        Assert.Equal("Best: 0", ResultText(1));
         Assert.False(PlayerPrefs.HasKey("bestSkor0"));
         Assert.Equal(100, PlayGamesPlatform.Instance.Achievements[GPGSIds.achievement_play_1_multiplayer]);
         Run("press clickReplay", "wait 0.1");

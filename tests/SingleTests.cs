@@ -175,8 +175,6 @@ public class SingleTests : GameTest
         Assert.Equal("MenuS", Engine.Scene);
     }
 
-    static string ResultText(int child) => Find("canvasResult").transform.GetChild(child).GetComponent<Text>().text;
-
     [Fact]
     public void EachResultUnlocksAtMostTheBusOfItsHighestThreshold()
     {
