@@ -40,6 +40,21 @@ public abstract class GameTest : IDisposable
         foreach (var line in lines) Program.Run(line);
     }
 
+    /// <summary>The picture kinds of the row shown, in order.</summary>
+    protected static int[] Pictures()
+    {
+        var pictures = Find("contGambar").transform;
+        return Enumerable.Range(0, pictures.childCount).Select(pictures.GetChild)
+            .Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<SoalS>().gambarKe).ToArray();
+    }
+
+    /// <summary>Taps the row's pictures in order and lets the bus move.</summary>
+    protected void ClearRow()
+    {
+        foreach (var k in Pictures()) Run("press jawab" + k);
+        Run("wait 0.3");
+    }
+
     protected static GameObject Find(string name) => GameObject.Find(name);
 
     protected static T Find<T>(string name) => Engine.Objects.Where(o => o.name == name && o.activeInHierarchy)

@@ -50,9 +50,7 @@ public class MultiTests : GameTest
         Assert.DoesNotContain("Bener", Log);
         Run("wait 4");
         Assert.True(Shown("clickPause"));
-        var contGambar = Find("contGambar").transform;
-        for (int i = 0; i < 3; i++) Run("press jawab" + contGambar.GetChild(i).GetComponent<SoalS>().gambarKe);
-        Run("wait 0.3");
+        ClearRow();
         Assert.Equal("1", Find<Text>("skorT").text);
         Assert.Contains("Play Games: sent to all: M0,-1", Output);
         Run("peer peer1 M1,-2.5", "wait 0.3");

@@ -13,19 +13,6 @@ public class SingleTests : GameTest
         Run("press clickSingle", "wait 4.1");
     }
 
-    static int[] Pictures()
-    {
-        var pictures = Find("contGambar").transform;
-        return Enumerable.Range(0, pictures.childCount).Select(pictures.GetChild)
-            .Where(t => t.gameObject.activeSelf).Select(t => t.GetComponent<SoalS>().gambarKe).ToArray();
-    }
-
-    void ClearRow()
-    {
-        foreach (var k in Pictures()) Run("press jawab" + k);
-        Run("wait 0.3");
-    }
-
     void WrongTap() => Run("press jawab" + (Pictures()[0] + 1) % 4);
 
     static string Score => Find<Text>("skorT").text;
